@@ -68,7 +68,7 @@ namespace UnityEngine
             {
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+                    if (field.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     object value = field.GetValue(from);
                     if (value is Object reference && map.TryGetValue(reference, out var counterpart)) value = counterpart;
                     field.SetValue(to, value);

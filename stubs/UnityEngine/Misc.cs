@@ -135,7 +135,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "the-game");
+        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "the-game");
 
         /// <summary>Settable in the stand-in; the folder is made when it is asked for.</summary>
         public static string persistentDataPath

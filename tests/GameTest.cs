@@ -1,10 +1,12 @@
 // Test helper: each test starts the game afresh from the menu, as a new run of the program would,
 // with its own save folder and a seeded Random.
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public abstract class GameTest
 {
@@ -38,6 +40,57 @@ public abstract class GameTest
     protected static PlayerControl Player => Find<PlayerControl>("Player");
 
     protected static void Press(string key) => Do("hold " + key, "run 1", "release " + key);
+
+    /// <summary>Walks the player there with W A S D (the camera unturned), braking ahead.</summary>
+    protected static void WalkTo(float x, float z, int frames = 600)
+    {
+        var player = Player.transform;
+        var body = player.GetComponent<Rigidbody>();
+        for (int i = 0; i < frames; i++)
+        {
+            Vector3 ahead = player.position + body.velocity * 0.6f;
+            Hold(KeyCode.D, x - ahead.x > 0.3f);
+            Hold(KeyCode.A, x - ahead.x < -0.3f);
+            Hold(KeyCode.W, z - ahead.z > 0.3f);
+            Hold(KeyCode.S, z - ahead.z < -0.3f);
+            Engine.Frame();
+            // the player is gone when the walk ended the scene
+            if (player == null || Vector3.Distance(player.position, new Vector3(x, 0.5f, z)) < 1f && body.velocity.magnitude < 2f) break;
+        }
+        foreach (var key in new[] { KeyCode.W, KeyCode.A, KeyCode.S, KeyCode.D }) Input.Release(key);
+    }
+
+    static void Hold(KeyCode key, bool down)
+    {
+        if (down) Input.Press(key);
+        else Input.Release(key);
+    }
+
+    /// <summary>Takes every enemy's hp, so each dies by its own rules.</summary>
+    protected static void KillEnemies()
+    {
+        foreach (var enemy in Object.FindObjectsOfType<EnemyController>()) enemy.hp = 0;
+    }
+
+    protected static void SaveAt(int map, int level)
+    {
+        var stats = new Dictionary<Stat, int> { { Stat.Health, 0 }, { Stat.Speed, 0 }, { Stat.RateOfFire, 0 }, { Stat.AbilityCooldown, 0 } };
+        SaveSystem.SavePlayer(new SaveData(map, level, 100, 0, 0, ShotType.single, AbilityType.none, ShotType.GetShotsOwned(), AbilityType.GetAbilitiesOwned(), stats));
+    }
+
+    /// <summary>Continues a saved game at the level, trying seeds until it is the named objective.</summary>
+    protected static LevelController ContinueAt(int map, int level, string objective = null)
+    {
+        for (int seed = 1; ; seed++)
+        {
+            SaveAt(map, level);
+            Random.InitState(seed);
+            MainMenu.hasLoadedMap = false;
+            Host.Start();
+            Do("click Play", "run 1");
+            if (objective == null || Find<Text>("ObjectiveText").text == objective) return Find<LevelController>("Level");
+        }
+    }
 
     protected static string Scene => SceneManager.GetActiveScene().name;
 

@@ -1,5 +1,4 @@
 // Tests of the main menu, the scene transition and the end screen, played through the example.
-using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -14,8 +13,7 @@ public class MenuTests : GameTest
         Do("click Reminder Play", "run 1");
         Assert.Equal("Map 1", Scene);
 
-        var stats = new Dictionary<Stat, int> { { Stat.Health, 0 }, { Stat.Speed, 0 }, { Stat.RateOfFire, 0 }, { Stat.AbilityCooldown, 0 } };
-        SaveSystem.SavePlayer(new SaveData(3, 1, 100, 0, 0, ShotType.single, AbilityType.none, ShotType.GetShotsOwned(), AbilityType.GetAbilitiesOwned(), stats));
+        SaveAt(3, 1);
         Host.Start();
         Do("click Play");
         Assert.Equal("Map 2", Scene);

@@ -23,8 +23,9 @@ public class Boss1Controller : BossController
     private float coolDownTime;
     private float enemySpawnTime;
 
-    void Start()
+    protected override void Start()
     {
+        base.Start();
         // Total hp is the sum of the three stage pools; the base class picks the stage from what
         // remains.
         hp = stage1Hp + stage2Hp + stage3Hp;

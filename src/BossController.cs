@@ -19,10 +19,9 @@ public abstract class BossController : MonoBehaviour
     private Vector3 initialPosition;
 
     /// <summary>
-    /// Private Start; a subclass declaring its own Start hides this one, so initialPosition stays
-    /// at the origin.
+    /// Records the start point that a fall returns to; a subclass's Start calls this one first.
     /// </summary>
-    private void Start()
+    protected virtual void Start()
     {
         initialPosition = transform.position;
     }

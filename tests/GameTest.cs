@@ -1,5 +1,6 @@
 // Test helper: each test starts the game afresh from the menu, as a new run of the program would,
 // with its own save folder and a seeded Random.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -7,6 +8,9 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 public abstract class GameTest
 {
@@ -72,6 +76,28 @@ public abstract class GameTest
         foreach (var enemy in Object.FindObjectsOfType<EnemyController>()) enemy.hp = 0;
     }
 
+    protected static EnemyController[] Enemies => Object.FindObjectsOfType<EnemyController>();
+
+    /// <summary>A map's first spawner sends the tier, which is then put at x, z.</summary>
+    protected static EnemyController Spawn(int tier, float x, float z)
+    {
+        Find<LevelController>("Level").spawners[0].SpawnEnemy(tier);
+        var enemy = Enemies.Last();
+        enemy.transform.position = new Vector3(x, 0.5f, z);
+        return enemy;
+    }
+
+    /// <summary>Points at x, z, lets the player turn, and clicks.</summary>
+    protected static void Shoot(float x, float z) =>
+        Do(FormattableString.Invariant($"mouse {x} {z}"), "run 1", "hold Mouse0", "run 1", "release Mouse0");
+
+    /// <summary>Runs frames until the condition holds, at most the given number.</summary>
+    protected static void RunUntil(Func<bool> condition, int frames = 1000)
+    {
+        for (int i = 0; i < frames && !condition(); i++) Engine.Frame();
+        Assert.True(condition());
+    }
+
     protected static void SaveAt(int map, int level)
     {
         var stats = new Dictionary<Stat, int> { { Stat.Health, 0 }, { Stat.Speed, 0 }, { Stat.RateOfFire, 0 }, { Stat.AbilityCooldown, 0 } };
@@ -81,7 +107,7 @@ public abstract class GameTest
     /// <summary>Continues a saved game at the level, trying seeds until it is the named objective.</summary>
     protected static LevelController ContinueAt(int map, int level, string objective = null)
     {
-        for (int seed = 1; ; seed++)
+        for (int seed = 1; seed < 100; seed++)
         {
             SaveAt(map, level);
             Random.InitState(seed);
@@ -90,6 +116,7 @@ public abstract class GameTest
             Do("click Play", "run 1");
             if (objective == null || Find<Text>("ObjectiveText").text == objective) return Find<LevelController>("Level");
         }
+        throw new InvalidOperationException("no seed gives " + objective);
     }
 
     protected static string Scene => SceneManager.GetActiveScene().name;

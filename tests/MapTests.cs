@@ -10,8 +10,6 @@ using Object = UnityEngine.Object;
 
 public class MapTests : GameTest
 {
-    static EnemyController[] Enemies => Object.FindObjectsOfType<EnemyController>();
-
     static string Shown(string name) => Find<Text>(name)?.text;
 
     /// <summary>Kills one living enemy a frame, waiting for the waves, until the score is reached.</summary>

@@ -118,7 +118,7 @@ namespace UnityEngine
         public static void Blit(RenderTexture source, RenderTexture dest, Material material) { }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {

@@ -36,7 +36,7 @@ namespace UnityEngine
         /// <summary>Runs one frame of 0.02 s of game time.</summary>
         public static void Frame()
         {
-            foreach (var behaviour in Behaviours().Where(b => !b.started))
+            foreach (var behaviour in Behaviours())
             {
                 if (!Runs(behaviour) || behaviour.started) continue;
                 behaviour.started = true;

@@ -174,12 +174,14 @@ namespace UnityEngine
             }
             overlapping = now;
 
+            // solid colliders without a body hold up the bodies that rest on them
+            var grounds = colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody>() == null && Present(c)).ToList();
             foreach (var body in bodies)
             {
                 var own = body.GetComponent<Collider>();
                 if (own != null && !own.isTrigger)
                 {
-                    foreach (var ground in colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody>() == null && Present(c) && Overlap(own, c)))
+                    foreach (var ground in grounds.Where(c => Overlap(own, c)))
                     {
                         float top = ground.max.y;
                         if (body.transform.position.y < top) continue;

@@ -43,40 +43,48 @@ public static class Host
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.Length > 0 ? words[0] : "";
         string rest = string.Join(" ", words.Skip(1));
-        switch (command)
+        // a script's exception shows as one line, as the engine's console would, and the game goes on
+        try
         {
-            case "run" when words.Length == 2 && int.TryParse(words[1], out int frames):
-                for (int i = 0; i < frames && !quit; i++) Engine.Frame();
-                break;
-            case "hold" when Enum.TryParse(rest, true, out KeyCode key) && key != KeyCode.None:
-                Input.Press(key);
-                break;
-            case "release" when Enum.TryParse(rest, true, out KeyCode key) && key != KeyCode.None:
-                Input.Release(key);
-                break;
-            case "mouse" when words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
-                                && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float z):
-                Input.mousePosition = new Vector3(x, z, 0);
-                break;
-            case "click":
-                var button = Shown<Button>(rest);
-                if (button == null) return "no button " + rest + " is shown\n";
-                button.onClick.Invoke();
-                Engine.Frame();
-                break;
-            case "slide" when words.Length >= 3 && float.TryParse(words.Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out float value):
-                string name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
-                var slider = Shown<Slider>(name);
-                if (slider == null) return "no slider " + name + " is shown\n";
-                slider.value = value;
-                Engine.Frame();
-                break;
-            case "look":
-                foreach (var collider in Object.FindObjectsOfType<Collider>())
-                    screen.AppendLine(collider.gameObject.name + " " + collider.transform.position);
-                break;
-            default:
-                return "unknown command: " + line.Trim() + " (run N, hold KEY, release KEY, mouse X Z, click NAME, slide NAME V, look)\n";
+            switch (command)
+            {
+                case "run" when words.Length == 2 && int.TryParse(words[1], out int frames):
+                    for (int i = 0; i < frames && !quit; i++) Engine.Frame();
+                    break;
+                case "hold" when Enum.TryParse(rest, true, out KeyCode key) && key != KeyCode.None:
+                    Input.Press(key);
+                    break;
+                case "release" when Enum.TryParse(rest, true, out KeyCode key) && key != KeyCode.None:
+                    Input.Release(key);
+                    break;
+                case "mouse" when words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                                    && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float z):
+                    Input.mousePosition = new Vector3(x, z, 0);
+                    break;
+                case "click":
+                    var button = Shown<Button>(rest);
+                    if (button == null) return "no button " + rest + " is shown\n";
+                    button.onClick.Invoke();
+                    Engine.Frame();
+                    break;
+                case "slide" when words.Length >= 3 && float.TryParse(words.Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out float value):
+                    string name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
+                    var slider = Shown<Slider>(name);
+                    if (slider == null) return "no slider " + name + " is shown\n";
+                    slider.value = value;
+                    Engine.Frame();
+                    break;
+                case "look":
+                    foreach (var collider in Object.FindObjectsOfType<Collider>())
+                        screen.AppendLine(collider.gameObject.name + " " + collider.transform.position);
+                    break;
+                default:
+                    return "unknown command: " + line.Trim() + " (run N, hold KEY, release KEY, mouse X Z, click NAME, slide NAME V, look)\n";
+            }
+        }
+        catch (Exception e)
+        {
+            screen.AppendLine(e.GetType().Name + ": " + e.Message);
         }
         return Screen();
     }

@@ -1,5 +1,5 @@
-// The game's scenes, built in code in place of scene files, in build order: Menu, Tutorial, Map 1,
-// Map 2, Boss and End. Tutorial, maps and Boss share the arena. Art is blank placeholders.
+// The game's scenes, built in code in place of scene files, in build order: Menu, Tutorial, Map 1
+// to Map 5, Boss and End. Tutorial, maps and Boss share the arena. Art is blank placeholders.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -21,6 +21,9 @@ public static class Scenes
         Engine.AddScene("Tutorial", BuildTutorial);
         Engine.AddScene("Map 1", () => BuildMap(1));
         Engine.AddScene("Map 2", () => BuildMap(2));
+        Engine.AddScene("Map 3", () => BuildMap(3));
+        Engine.AddScene("Map 4", () => BuildMap(4));
+        Engine.AddScene("Map 5", () => BuildMap(5));
         Engine.AddScene("Boss", BuildBoss);
         Engine.AddScene("End", BuildEnd);
     }
@@ -112,6 +115,7 @@ public static class Scenes
     static void BuildArena()
     {
         transition = Transition();
+        Make("Audio").AddComponent<VolumeController>();
         templates = Make("Templates", active: false);
         Box(Make("Ground", y: -0.5f, tag: "Ground or Obstacle"), 200, 1, 200);
 
@@ -371,6 +375,7 @@ public static class Scenes
 
     static void BuildEnd()
     {
+        Make("Audio").AddComponent<VolumeController>();
         var obj = Make("EndMenu");
         obj.AddComponent<AudioSource>();
         var end = obj.AddComponent<EndMenu>();

@@ -117,7 +117,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void BossStagesSpawnsFallsBackAndDiesIntoATeleporter()
     {
-        ContinueAt(4, 0);
+        ContinueAt(7, 0);
         var boss = Find<Boss1Controller>("Boss");
         var agent = boss.GetComponent<NavMeshAgent>();
         var hp = typeof(BossController).GetField("hp", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -151,7 +151,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void BossHurtsOncePerContact()
     {
-        ContinueAt(4, 0);
+        ContinueAt(7, 0);
         var boss = Find<Boss1Controller>("Boss").transform;
         void StayBeside(int frames)
         {
@@ -173,7 +173,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void BossObjectiveMarkerHidesAtStartAndRecordsTheTouchWhenShown()
     {
-        SaveAt(4, 0);
+        SaveAt(7, 0);
         Host.Start();
         Do("click Play");
         var marker = Find<BossObjectiveController>("BossObjective");

@@ -73,14 +73,14 @@ public class MapTests : GameTest
     [Fact]
     public void WavesBringTiersUpToTheMapFromAllButTheNearestSpawnerUpToTheCap()
     {
-        var level = ContinueAt(3, 1);
+        var level = ContinueAt(6, 1);
         level.spawnCap = 4;
         WalkTo(50, 50);
         KillEnemies();
         Do("run 5");
         var seen = new HashSet<EnemyController>();
         int most = 0;
-        for (int i = 0; i < 3200; i++)
+        for (int i = 0; i < 7700; i++)
         {
             Engine.Frame();
             foreach (var enemy in Enemies.Where(seen.Add))
@@ -89,9 +89,11 @@ public class MapTests : GameTest
                 Assert.True(Math.Abs(at.x - 60) > 10 || Math.Abs(at.z - 60) > 10, "spawned at the nearest spawner");
             }
             most = Math.Max(most, Enemies.Length);
+            // each wave is killed off, so the next ones have room
+            KillEnemies();
         }
         Assert.Equal(4, most);
-        Assert.Equal(new[] { "Enemy1(Clone)", "Enemy2(Clone)" }, seen.Select(e => e.gameObject.name).Distinct().OrderBy(n => n));
+        Assert.Equal(Enumerable.Range(1, 5).Select(t => "Enemy" + t + "(Clone)"), seen.Select(e => e.gameObject.name).Distinct().OrderBy(n => n));
     }
 
     [Fact]
@@ -107,7 +109,7 @@ public class MapTests : GameTest
         Do("run 2");
         Assert.Equal(("Map 2", 3), (Scene, SaveSystem.LoadPlayer().map));
 
-        ContinueAt(3, 4);
+        ContinueAt(6, 4);
         Complete(Shown("ObjectiveText"));
         Do("run 2");
         Assert.Equal("Boss", Scene);
@@ -189,7 +191,7 @@ public class MapTests : GameTest
     [Fact]
     public void TheBossTeleporterWinsTheGame()
     {
-        ContinueAt(4, 0);
+        ContinueAt(7, 0);
         Assert.Equal("Boss", Scene);
         Find<Boss1Controller>("Boss").ScoreRemove();
         Do("run 1");

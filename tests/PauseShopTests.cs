@@ -139,6 +139,8 @@ public class PauseShopTests : GameTest
         Assert.Equal(0.8f * 0.8f * 0.5f, music.volume, 3);
         Do("slide Sound 0.1");
         Assert.Equal(0.8f * 0.8f * 0.5f, music.volume, 3);
+        NewGame();
+        Assert.Equal(0.8f * 0.1f, Player.GetComponent<AudioSource>().volume, 3);
     }
 
     [Fact]

@@ -1,20 +1,15 @@
-// Tests of the save file: SaveSystem's round trip of every SaveData field, and its binder.
+// Tests of the save file: SaveSystem's round trip of every SaveData field, and its binder seen
+// through the menu.
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class SaveTests
+public class SaveTests : GameTest
 {
-    public SaveTests()
-    {
-        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-    }
-
     [Fact]
     public void EveryFieldComesBackFromTheSaveFile()
     {
@@ -39,7 +34,12 @@ public class SaveTests
         using (var stream = File.Create(path)) new BinaryFormatter().Serialize(stream, "text");
         Assert.Null(SaveSystem.LoadPlayer());
 
+        // another type is refused: the menu's Play prints the refusal and the menu stays
         using (var stream = File.Create(path)) new BinaryFormatter().Serialize(stream, new List<int> { 1 });
-        Assert.Throws<SerializationException>(() => SaveSystem.LoadPlayer());
+        Assert.Contains("SerializationException: Unexpected type in save data", Do("click Play"));
+        Assert.Equal("Menu", Scene);
+        Do("click Delete");
+        NewGame();
+        Assert.Equal("Map 1", Scene);
     }
 }

@@ -211,8 +211,8 @@ public class LevelController : MonoBehaviour
             player.GetComponent<PlayerControl>().Save();
 
             int n = SceneManager.GetActiveScene().buildIndex;
-            // The last two build indices are not treated as maps; from the one before them the
-            // player wins instead of fading on.
+            // The last two build indices are the boss and the end scene: a map fades on to the next
+            // index, so the last map leads to the boss, and only from those two does the player win.
             if (n < SceneManager.sceneCountInBuildSettings - 2) sceneTransition.GetComponent<SceneTransition>().FadeToLevel(n + 1);
             else player.GetComponent<PlayerControl>().Win();
         }

@@ -486,8 +486,8 @@ public class PlayerControl : MonoBehaviour
 
     private void Die()
     {
-        // gameOver stops a second death, or a win after a death, from saving again and starting
-        // another transition.
+        // gameOver stops a second death, a win after a death, or a death after a win, from saving
+        // again and starting another transition.
         if (!gameOver)
         {
             gameOver = true;
@@ -501,6 +501,7 @@ public class PlayerControl : MonoBehaviour
     {
         if (!gameOver)
         {
+            gameOver = true;
             // Winning resets the saved map to 2 so the next run starts there.
             currentMap = 2;
             Save();

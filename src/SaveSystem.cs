@@ -46,7 +46,7 @@ public static class SaveSystem
 
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new SaveDataBinder();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             // The as-cast gives null if the file holds another root type, and callers treat null
             // as having no save.

@@ -201,6 +201,13 @@ public class MapTests : GameTest
         Assert.Equal("End", Scene);
         Assert.NotNull(Find<Text>("WinText"));
         Assert.Equal(2, SaveSystem.LoadPlayer().map);
+
+        // a death while the win fades out leaves the win standing
+        ContinueAt(7, 0);
+        Player.Win();
+        Player.TakeDamage(25);
+        Do("run 2");
+        Assert.NotNull(Find<Text>("WinText"));
     }
 
     [Fact]

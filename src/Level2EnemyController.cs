@@ -23,7 +23,7 @@ public class Level2EnemyController : EnemyController
     public float slowSpeed = 3.5f;
     public float fastSpeed = 8f;
 
-    private bool sheildUp = true;
+    private bool shieldUp = true;
 
     protected override void TakeDamage(float amount)
     {
@@ -33,7 +33,7 @@ public class Level2EnemyController : EnemyController
         var diff = sp + hp - amount;
         if (diff <= hp)
         {
-            sheildUp = false;
+            shieldUp = false;
             hp = diff;
             sp = 0;
         }
@@ -73,7 +73,7 @@ public class Level2EnemyController : EnemyController
             player.GetComponent<PlayerControl>().TakeDamage(damage);
         }
 
-        if (sheildUp)
+        if (shieldUp)
         {
             agent.speed = slowSpeed;
         }

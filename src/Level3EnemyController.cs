@@ -20,7 +20,7 @@ public class Level3EnemyController : EnemyController
     public float bulletSpeed = 30f;
     public float bulletDamage = 1;
 
-    private bool sheildUp = true;
+    private bool shieldUp = true;
     private float cooldown;
     private float time;
 
@@ -28,11 +28,11 @@ public class Level3EnemyController : EnemyController
     {
         var diff = sp + hp - amount;
         // Same shield-first rule as tier 2, but once broken, damage goes straight to hp.
-        if (sheildUp)
+        if (shieldUp)
         {
             if (diff <= hp)
             {
-                sheildUp = false;
+                shieldUp = false;
                 hp = diff;
                 sp = 0;
             }
@@ -70,10 +70,10 @@ public class Level3EnemyController : EnemyController
         // Shield is regarded as broken only at exactly 0 sp; the break path sets sp to exactly 0.
         if (sp == 0)
         {
-            sheildUp = false;
+            shieldUp = false;
         }
 
-        sheild.SetActive(sheildUp);
+        sheild.SetActive(shieldUp);
 
         var diff = player.transform.position - transform.position;
         var dist = diff.magnitude;
@@ -82,7 +82,7 @@ public class Level3EnemyController : EnemyController
         // range it is raised again unless sp is 0 when the next tick resets it.
         if (dist < fireRadius)
         {
-            sheildUp = false;
+            shieldUp = false;
             agent.enabled = false;
             if (cooldown <= 0)
             {
@@ -103,7 +103,7 @@ public class Level3EnemyController : EnemyController
                 agent.enabled = true;
             }
 
-            sheildUp = true;
+            shieldUp = true;
             // No chasing for the first 2.5 seconds so the enemy can settle after spawning.
             if (time > 2.5f)
             {

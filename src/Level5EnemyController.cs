@@ -20,18 +20,18 @@ public class Level5EnemyController : EnemyController
     public float bulletDamage;
     public float burstSpread;
 
-    private bool sheildUp = true;
+    private bool shieldUp = true;
     private float cooldown;
     private float time;
 
     protected override void TakeDamage(float amount)
     {
         var diff = sp + hp - amount;
-        if (sheildUp)
+        if (shieldUp)
         {
             if (diff <= hp)
             {
-                sheildUp = false;
+                shieldUp = false;
                 hp = diff;
                 sp = 0;
             }
@@ -68,17 +68,17 @@ public class Level5EnemyController : EnemyController
 
         if (sp == 0)
         {
-            sheildUp = false;
+            shieldUp = false;
         }
 
-        sheild.SetActive(sheildUp);
+        sheild.SetActive(shieldUp);
 
         var diff = player.transform.position - transform.position;
         var dist = diff.magnitude;
 
         if (dist < fireRadius)
         {
-            sheildUp = false;
+            shieldUp = false;
             agent.enabled = false;
             if (cooldown <= 0)
             {
@@ -93,7 +93,7 @@ public class Level5EnemyController : EnemyController
         else
         {
             agent.enabled = true;
-            sheildUp = true;
+            shieldUp = true;
             if (time > 2.5f)
             {
                 agent.destination = player.transform.position;

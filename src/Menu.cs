@@ -139,9 +139,9 @@ public class Menu : MonoBehaviour
 		menu.SetActive(false);
 	}
 
-    public void Announcement(string levelTextAnnouncemnt, string objectiveTextAnnouncement)
+    public void Announcement(string levelTextAnnouncement, string objectiveTextAnnouncement)
     {
-        announcementPanel.transform.Find("LevelText").gameObject.GetComponent<Text>().text = levelTextAnnouncemnt;
+        announcementPanel.transform.Find("LevelText").gameObject.GetComponent<Text>().text = levelTextAnnouncement;
         announcementPanel.transform.Find("ObjectiveText").gameObject.GetComponent<Text>().text = objectiveTextAnnouncement;
         // Shown for 2.5 seconds of unpaused game time.
         announcementTime = 2.5f;

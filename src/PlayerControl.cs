@@ -296,10 +296,10 @@ public class PlayerControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-equipping the same shield only re-enables it when manualSheildOverride is set, which Load
+    /// Re-equipping the same shield only re-enables it when manualShieldOverride is set, which Load
     /// does after reading a save.
     /// </summary>
-    public void ChangeAbility(Ability ability, bool manualSheildOverride = false)
+    public void ChangeAbility(Ability ability, bool manualShieldOverride = false)
     {
         if (equippedAbility != ability)
         {
@@ -314,7 +314,7 @@ public class PlayerControl : MonoBehaviour
                 ResetAbilityCooldown();
             }
         }
-        else if (ability == AbilityType.shield && manualSheildOverride)
+        else if (ability == AbilityType.shield && manualShieldOverride)
         {
             shieldControl.Enable();
         }

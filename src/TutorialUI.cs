@@ -121,10 +121,10 @@ public class TutorialUI : MonoBehaviour
         arrows[8].gameObject.SetActive(true);
         infoBox.text = "click these to cycle the shop and see different things that can be bought and equipped";
         nextButton.onClick.RemoveAllListeners();
-        nextButton.onClick.AddListener(AbilityWeaopnSwitcher);
+        nextButton.onClick.AddListener(AbilityWeaponSwitcher);
     }
 
-    void AbilityWeaopnSwitcher()
+    void AbilityWeaponSwitcher()
     {
         arrows[5].gameObject.SetActive(true);
         infoBox.text = "click this to go between abilities and weapons in the shop";

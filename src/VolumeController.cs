@@ -4,7 +4,7 @@ using UnityEngine;
 public class VolumeController : MonoBehaviour
 {
     public static float masterVolume;
-    public static float musicVoulme;
+    public static float musicVolume;
     public static float soundVolume;
     public static bool initialized;
 
@@ -23,7 +23,7 @@ public class VolumeController : MonoBehaviour
             // time.
             initialized = true;
             masterVolume = .5f;
-            musicVoulme = 1f;
+            musicVolume = 1f;
             soundVolume = 1f;
         }
         
@@ -53,7 +53,7 @@ public class VolumeController : MonoBehaviour
             {
                 // Looping sources are treated as music and all others as sound effects.
                 if (audioSource.loop)
-                audioSource.volume = (audioSources[audioSource])*masterVolume*musicVoulme;
+                audioSource.volume = (audioSources[audioSource])*masterVolume*musicVolume;
                 else
                 audioSource.volume = (audioSources[audioSource])*masterVolume*soundVolume;
             }
@@ -77,7 +77,7 @@ public class VolumeController : MonoBehaviour
     }
     public void SetMusicVolume(float volume)
     {
-        musicVoulme = volume;
+        musicVolume = volume;
         UpdateAudioVolume();
     }
     public void SetSoundVolume(float volume)

@@ -13,7 +13,7 @@ public class VolumeSliderController : MonoBehaviour
         // These reads rely on VolumeController.Start having run first. Otherwise the static values
         // are still 0.
         masterVolumeSlider.value = VolumeController.masterVolume;
-        musicVolumeSlider.value = VolumeController.musicVoulme;
+        musicVolumeSlider.value = VolumeController.musicVolume;
         soundVolumeSlider.value = VolumeController.soundVolume;
     }
 }

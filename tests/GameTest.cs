@@ -30,7 +30,7 @@ public abstract class GameTest
         LevelController.level = 0;
         EndMenu.won = false;
         VolumeController.initialized = false;
-        VolumeController.masterVolume = VolumeController.musicVoulme = VolumeController.soundVolume = 0;
+        VolumeController.masterVolume = VolumeController.musicVolume = VolumeController.soundVolume = 0;
         foreach (var shot in ShotType.shotTypes) typeof(Shot).GetField("owned", NonPublic).SetValue(shot, shot == ShotType.single);
         foreach (var ability in AbilityType.abilityTypes) typeof(Ability).GetField("owned", NonPublic).SetValue(ability, ability == AbilityType.none);
         Host.Start();

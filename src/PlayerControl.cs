@@ -23,6 +23,7 @@ public class PlayerControl : MonoBehaviour
     protected static Ability equippedAbility;
     private float health;
     private const float baseHealth = 25f;
+    private const float dashDistance = 25f;
 
     protected static int statUpgradePoints;
     protected static Dictionary<Stat, int> statUpgrades;
@@ -158,15 +159,15 @@ public class PlayerControl : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.Space) && equippedAbility == AbilityType.dash)
             {
                 RaycastHit objectHit;
-                // The dash distance reuses baseHealth (25) as its range and stops 2 units short of
-                // anything hit so the player does not land inside it.
-                if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out objectHit, baseHealth, ~(1 << 9)))
+                // The dash stops 2 units short of anything hit so the player does not land inside
+                // it.
+                if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out objectHit, dashDistance, ~(1 << 9)))
                 {
                     transform.Translate(Vector3.forward * (objectHit.distance - 2f));
                 }
                 else
                 {
-                    transform.Translate(Vector3.forward * baseHealth);
+                    transform.Translate(Vector3.forward * dashDistance);
                 }
                 GroundPound();
                 ResetAbilityCooldown();
@@ -251,7 +252,7 @@ public class PlayerControl : MonoBehaviour
         bomb.GetComponent<BombControl>().isVortex = isVortex;
 
         // throw toward the cursor, clamped to the bomb's range
-        float throwDist = 25f;
+        float throwDist = BombControl.maxThrowDist;
         Ray cameraRay = mainCam.ScreenPointToRay(Input.mousePosition);
         RaycastHit objectHit;
         if (Physics.Raycast(cameraRay, out objectHit, Mathf.Infinity, ~(1 << 9)))
@@ -259,18 +260,18 @@ public class PlayerControl : MonoBehaviour
             // Throw distance is clamped to 7..25 and maps to force 500 + (d/25)^1.4 * 1200; at d =
             // 25 that is 1700, at d = 7 about 660.
             throwDist = Vector3.Distance(transform.position, objectHit.point);
-            if (throwDist > 25f)
+            if (throwDist > BombControl.maxThrowDist)
             {
-                throwDist = 25f;
+                throwDist = BombControl.maxThrowDist;
             }
-            else if (throwDist < 7f)
+            else if (throwDist < BombControl.minThrowDist)
             {
-                throwDist = 7f;
+                throwDist = BombControl.minThrowDist;
             }
         }
 
 
-        float explosiveForce = 500f + ((Mathf.Pow(throwDist, 1.4f) / Mathf.Pow(25f, 1.4f)) * 1200f);
+        float explosiveForce = 500f + ((Mathf.Pow(throwDist, 1.4f) / Mathf.Pow(BombControl.maxThrowDist, 1.4f)) * 1200f);
         bomb.GetComponent<Rigidbody>().AddRelativeForce(0, 0, explosiveForce);
         ResetAbilityCooldown();
     }

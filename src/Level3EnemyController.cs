@@ -123,10 +123,10 @@ public class Level3EnemyController : EnemyController
     {
         var angle = Quaternion.LookRotation(player.transform.position - transform.position);
         // Bullet starts 3 units toward the player so it does not hit its own shooter.
-        var bullet1 = Instantiate(bullet, transform.position + angle * Vector3.forward * 3, angle,
+        var newBullet = Instantiate(bullet, transform.position + angle * Vector3.forward * 3, angle,
             bulletParent.transform);
-        bullet1.GetComponent<Rigidbody>().velocity = Vector3.Normalize(player.transform.position - transform.position) *
-                                                     bulletSpeed;
-        bullet1.GetComponent<EnemyBulletController>().damage = bulletDamage;
+        newBullet.GetComponent<Rigidbody>().velocity = Vector3.Normalize(player.transform.position - transform.position) *
+                                                       bulletSpeed;
+        newBullet.GetComponent<EnemyBulletController>().damage = bulletDamage;
     }
 }

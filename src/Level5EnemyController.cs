@@ -117,10 +117,10 @@ public class Level5EnemyController : EnemyController
         {
             // Only the yaw is kept, so shots stay level whatever the height difference.
             var angle = Quaternion.Euler(0f, angles.y + burstSpread * i, 0f);
-            var bullet1 = Instantiate(bullet, transform.position + angle * Vector3.forward * 3, angle,
+            var newBullet = Instantiate(bullet, transform.position + angle * Vector3.forward * 3, angle,
                 bulletParent.transform);
-            bullet1.GetComponent<Rigidbody>().velocity = angle * Vector3.forward * bulletSpeed;
-            bullet1.GetComponent<EnemyBulletController>().damage = bulletDamage;
+            newBullet.GetComponent<Rigidbody>().velocity = angle * Vector3.forward * bulletSpeed;
+            newBullet.GetComponent<EnemyBulletController>().damage = bulletDamage;
         }
     }
 }

@@ -141,15 +141,15 @@ public class LevelController : MonoBehaviour
             // spawn a bunch of enemies
 
             float minDist = Vector3.Distance(spawners[0].transform.position, player.transform.position);
-            // di is the spawner nearest the player, so no enemy appears right beside them.
-            int di = 0;
+            // No enemy spawns at the spawner nearest the player, so none appears right beside them.
+            int nearestSpawner = 0;
             for (int i = 0; i < spawners.Length; i++) 
             {
                 float dist = Vector3.Distance(spawners[i].transform.position, player.transform.position);
                 if (dist < minDist)
                 {
                     minDist = dist;
-                    di = i;
+                    nearestSpawner = i;
                 }
             }
 
@@ -159,12 +159,11 @@ public class LevelController : MonoBehaviour
             for (int i = 0; i < enemyCount; i++)
             {
                 int n = UnityEngine.Random.Range(0, spawners.Length);
-                // Shadows the static level. This is an enemy level from 1 to mapNumber, since the
-                // upper bound is exclusive.
-                int level = UnityEngine.Random.Range(1, mapNumber + 1);
+                // An enemy level from 1 to mapNumber, since the upper bound is exclusive.
+                int enemyLevel = UnityEngine.Random.Range(1, mapNumber + 1);
                 // A draw that lands on the nearest spawner, or comes while the cap is reached, is
                 // skipped rather than redrawn, so fewer enemies can appear than enemyCount.
-                if (n != di && spawners[0].GetEnemyCount() < spawnCap) spawners[n].SpawnEnemy(level);
+                if (n != nearestSpawner && spawners[0].GetEnemyCount() < spawnCap) spawners[n].SpawnEnemy(enemyLevel);
             }
 
             secondsToNextWave = spawnFrequency;
@@ -208,13 +207,13 @@ public class LevelController : MonoBehaviour
             // Reset to 0 before saving, so the next map's Start begins at level 1.
             LevelController.level = 0;
             playerControl.RegenHealth(50);
-            player.GetComponent<PlayerControl>().Save();
+            playerControl.Save();
 
             int n = SceneManager.GetActiveScene().buildIndex;
             // The last two build indices are the boss and the end scene: a map fades on to the next
             // index, so the last map leads to the boss, and only from those two does the player win.
             if (n < SceneManager.sceneCountInBuildSettings - 2) sceneTransition.GetComponent<SceneTransition>().FadeToLevel(n + 1);
-            else player.GetComponent<PlayerControl>().Win();
+            else playerControl.Win();
         }
            
     }
@@ -224,7 +223,7 @@ public class LevelController : MonoBehaviour
         // Resets the wave state so the next level starts from wave 1, 0 kills and a 5 second gap.
         levelDoneAudio.Play();
 
-        // ends all of gthe enemy actions
+        // ends all of the enemy actions
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
         foreach (GameObject enemy in enemies)
         {

@@ -49,8 +49,7 @@ public class HUD : MonoBehaviour
             abilityOpacity *= 0.7f;
             abilityOpacity += 0.1f;
         }
-        var newColor = new Color(1f, 1f, 1f, abilityOpacity);
-        abilityIcon.color = newColor;
+        abilityIcon.color = new Color(1f, 1f, 1f, abilityOpacity);
 
         hpBar.maxValue = playerControl.GetMaxHealth();
         hpBar.value = playerControl.GetHealth();

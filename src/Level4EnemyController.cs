@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.AI;
-using Random = System.Random;
 
 /// <summary>
 /// Tier 4: chases and explodes when close; destroyed with score only when killed by damage.

@@ -428,7 +428,7 @@ public class PlayerControl : MonoBehaviour
         // truncation.
         int pointsUsed = 101 - statUpgradePoints;
         int finalUsedPoints = pointsUsed + amount;
-        return (int)((((pointsUsed) + (finalUsedPoints)) / 2f) * amount);
+        return (int)((pointsUsed + finalUsedPoints) / 2f * amount);
     }
 
     public int GetStatUpgradePoints()

@@ -50,9 +50,7 @@ public static class SaveSystem
 
             // The as-cast gives null if the file holds another root type, and callers treat null
             // as having no save.
-            SaveData data = formatter.Deserialize(stream) as SaveData;
-            stream.Close();
-            return data;
+            return formatter.Deserialize(stream) as SaveData;
         }
         else
         {

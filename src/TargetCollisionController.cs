@@ -20,7 +20,7 @@ public class TargetCollisionController : MonoBehaviour
 
     public bool EnemyIsTouching()
     {
-        return enemiesInside.ToArray().Length != 0;
+        return enemiesInside.Count != 0;
     }
 
     public bool PlayerIsTouching()

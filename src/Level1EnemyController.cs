@@ -37,7 +37,7 @@ public class Level1EnemyController : EnemyController
         agent.speed = moveSpeed;
     }
 
-    // Update is called once per frame
+    // FixedUpdate is called once per physics step
     void FixedUpdate()
     {
         if (hp <= 0)

@@ -55,7 +55,7 @@ public class Level2EnemyController : EnemyController
         animator = GetComponent<Animator>();
     }
 
-    // Update is called once per frame
+    // FixedUpdate is called once per physics step
     void FixedUpdate()
     {
         if (hp <= 0)

@@ -58,7 +58,7 @@ public class Level3EnemyController : EnemyController
         time = 0;
     }
 
-    // Update is called once per frame
+    // FixedUpdate is called once per physics step
     void FixedUpdate()
     {
         time += Time.deltaTime;

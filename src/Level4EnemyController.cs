@@ -28,7 +28,7 @@ public class Level4EnemyController : EnemyController
         time = 0f;
     }
 
-    // Update is called once per frame
+    // FixedUpdate is called once per physics step
     void FixedUpdate()
     {
         time += Time.deltaTime;

@@ -57,7 +57,7 @@ public class Level5EnemyController : EnemyController
         time = 0;
     }
 
-    // Update is called once per frame
+    // FixedUpdate is called once per physics step
     void FixedUpdate()
     {
         time += Time.deltaTime;

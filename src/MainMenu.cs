@@ -22,7 +22,7 @@ public class MainMenu: MonoBehaviour
             hasLoadedMap = true;
             PlayerControl.currentMap = SaveSystem.LoadPlayer().map;
         }
-        // Without a save the game starts on level 2; level 1 is the tutorial.
+        // Without a save the game starts at build index 2, the first map; index 1 is the tutorial.
         int loadLevelNum = (saveDataExists ? PlayerControl.currentMap : 2);
         
         // New players asking for the suggestion see the reminder box instead of starting straight

@@ -46,8 +46,8 @@ public class Menu : MonoBehaviour
 	private bool currentItemIsOwned;
     private int activeShopPanel;
     /// <summary>
-    /// Seconds left to show the announcement panel. It counts down while at or below zero hides the
-    /// panel.
+    /// Seconds left to show the announcement panel. It counts down while above zero; at or below
+    /// zero the panel is hidden.
     /// </summary>
     private float announcementTime;
 
@@ -68,7 +68,7 @@ public class Menu : MonoBehaviour
 
 
 
-        // Initilaize shop
+        // Initialize shop
         CycleShop(0);
 
     }

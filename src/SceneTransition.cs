@@ -19,8 +19,8 @@ public class SceneTransition : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads the scene stored by FadeToLevel once the fade is done. Nothing in these files calls
-    /// it.
+    /// Loads the scene stored by FadeToLevel once the fade is done; the fade-out animation's event
+    /// calls it.
     /// </summary>
     public void FadeComplete()
     {
